@@ -12,7 +12,7 @@ namespace BulkWndSave {
 	/// <summary>
 	/// ウィンドウ定義等一括変更ツールの FormMain クラスです。
 	/// </summary>
-	public class FormMain : Form {
+	public partial class FormMain : Form {
 		private string scanedFileName = string.Empty;	//情報を取得した図面ファイル名
 		private RegistWindowPosition RefWinPos;			//画面位置・サイズの記録/復元処理
 
@@ -927,5 +927,8 @@ namespace BulkWndSave {
 		private System.Windows.Forms.Label label2;
 		private System.Windows.Forms.Button button_SetUnitsAndDecs;
 		private System.Windows.Forms.ComboBox comboBox_CommonDec;
+		private System.Windows.Forms.Panel pnlOrder1;
+		private System.Windows.Forms.Panel pnlOrder2;
+		private System.Windows.Forms.DataGridView gvScaleList;
 	}
 }

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-using MGDSNet;
+using Informatix.MGDS;
 
 namespace BulkWndSave
 {

@@ -450,7 +450,7 @@ namespace BulkWndSave
                             //絶対パスのフルパス名の格納
                             fullWndNameList.Add(wndFullPath);
                             //エイリアス名付きのフルパス名の格納
-                            string dispName = wndFullPath.Replace(absAliasPath + @"\", "<" + curAliasName + ">");
+                            string dispName = wndFullPath.Replace(absAliasPath + Path.DirectorySeparatorChar, "<" + curAliasName + ">");
                             dispNameList.Add(dispName);
                         }
 
@@ -934,6 +934,11 @@ namespace BulkWndSave
                     , string.Empty
                  );
                 TarRows[RowIdx].Cells[Funcs.t_ScaleRatio_Column_Index] = aRatioList;
+                //Mono ではセルの差し替えが挿入になるため、押し出された元のセルを除く
+                if (TarRows[RowIdx].Cells.Count > TarRows[RowIdx].DataGridView.ColumnCount)
+                {
+                    TarRows[RowIdx].Cells.RemoveAt(Funcs.t_ScaleRatio_Column_Index + 1);
+                }
             }
         }
 
