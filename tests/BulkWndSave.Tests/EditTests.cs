@@ -40,7 +40,7 @@ namespace BulkWndSave.Tests
                     app.Click("button_SelectAll");
                     Assert.Equal(2, app.Grid.SelectedRows.Count);
                     app.Click("button_ClearSelect");
-                    Assert.Equal(0, app.Grid.SelectedRows.Count);
+                    Assert.Empty(app.Grid.SelectedRows);
                 }
             });
         }

@@ -56,6 +56,7 @@ namespace BulkWndSave.Tests
                 using (App app = new App(drawing))
                 {
                     Assert.True(MgSession.IsReady);
+                    Assert.True(MgSession.SetActiveMicroGDSWindow());
                     app.Form.Bounds = new Rectangle(40, 30, 800, 500);
                 }
                 Assert.False(MgSession.IsReady);
