@@ -10,14 +10,28 @@
 #include <unistd.h>
 #include <sys/syscall.h>
 
-#define MG_WINDOW ((void *)1)
-
 typedef int (*EnumWindowsProc)(void *hWnd, int lParam);
+
+/* MicroGDS のメインウィンドウ（開いている図面ごとに別のハンドル、未起動なら NULL） */
+static void *mg_window(void)
+{
+    const char *drawing = getenv("MICROGDS_DRAWING");
+    unsigned long h = 5381;
+    if (drawing == NULL)
+    {
+        return NULL;
+    }
+    for (; *drawing != '\0'; drawing++)
+    {
+        h = h * 33 + (unsigned char)*drawing;
+    }
+    return (void *)(h | 1);
+}
 
 /* MicroGDS のメインウィンドウか */
 static int is_mg_window(void *hWnd)
 {
-    return hWnd == MG_WINDOW && getenv("MICROGDS_DRAWING") != NULL;
+    return hWnd != NULL && hWnd == mg_window();
 }
 
 /* 文字列をバッファに書き込み、その長さを返す */
@@ -33,9 +47,9 @@ static int copy_text(void *hWnd, char *buf, int max, const char *fmt)
 
 int EnumWindows(EnumWindowsProc proc, int lParam)
 {
-    if (is_mg_window(MG_WINDOW))
+    if (mg_window() != NULL)
     {
-        proc(MG_WINDOW, lParam);
+        proc(mg_window(), lParam);
     }
     return 1;
 }

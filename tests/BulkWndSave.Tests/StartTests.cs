@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -63,6 +64,24 @@ namespace BulkWndSave.Tests
                 using (App app = new App(drawing))
                 {
                     Assert.Equal(new Rectangle(40, 30, 800, 500), app.Form.Bounds);
+                }
+            });
+        }
+
+        [Fact]
+        public void StartAfterMicroGDSRestartAttachesToItsNewWindow()
+        {
+            App.Run(() =>
+            {
+                string folder = App.NewFolder();
+                using (App app = new App(App.Write(folder, "a.xml", Plain)))
+                {
+                    //ツールより先に MicroGDS が終了する
+                    Environment.SetEnvironmentVariable("MICROGDS_DRAWING", null);
+                }
+                using (App app = new App(App.Write(folder, "b.xml", Plain)))
+                {
+                    Assert.True(MgSession.SetActiveMicroGDSWindow());
                 }
             });
         }

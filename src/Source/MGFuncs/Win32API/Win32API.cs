@@ -274,7 +274,10 @@ namespace Informatix.MgFuncs
             }
             if (!Win32API.IsExistMgWindow(mg_WindowHandle))
             {
-                //ウィンドウが開かれていなければ処理中止
+                //ウィンドウが開かれていなければ記録のみ解除して処理中止
+                mg_WindowHandle = IntPtr.Zero;
+                mg_ThreadId = 0;
+                mg_IsAttach = false;
                 return true;
             }
 
@@ -354,6 +357,8 @@ namespace Informatix.MgFuncs
         public static bool GetMgProcessInfo(out IntPtr mgHWnd, out int mgTId, int mgSessionID)
         {
             // 指定のプロセスIDからウィンドウを操作する
+            s_gdsWindowHandle = IntPtr.Zero;
+            s_gdsThreadId = 0;
             EnumWindowsProc proc = new EnumWindowsProc(GetWindows);
             EnumWindows(proc, mgSessionID);
 
