@@ -15,6 +15,7 @@ namespace BulkWndSave {
 	public partial class FormMain : Form {
 		private string scanedFileName = string.Empty;	//情報を取得した図面ファイル名
 		private RegistWindowPosition RefWinPos;			//画面位置・サイズの記録/復元処理
+		private Mutex mutex;							//多重起動禁止（起動中は保持する）
 
 		public FormMain() {
 			InitializeComponent();
@@ -28,7 +29,7 @@ namespace BulkWndSave {
 		//フォームロード時処理
 		private void FormMain_Load(object sender, EventArgs e) {
 			//多重起動禁止
-			Mutex mutex = new Mutex(false, "Informatix:Tool" + Process.GetCurrentProcess().ProcessName);
+			mutex = new Mutex(false, "Informatix:Tool" + Process.GetCurrentProcess().ProcessName);
 			if(mutex.WaitOne(0, false) == false) {
 				Application.ExitThread();
 				return;

@@ -244,9 +244,17 @@ namespace Informatix.MGDS
             }
         }
 
+        /// <summary>
+        /// レイヤー上のオブジェクトをリンク番号で探す（無ければ null）
+        /// </summary>
+        private static XmlElement ObjectOn(XmlElement layer, int link)
+        {
+            return layer == null ? null : (XmlElement)layer.SelectSingleNode("object[@link='" + link.ToString(CultureInfo.InvariantCulture) + "']");
+        }
+
         public static bool CurObjLink(int link)
         {
-            D.Object = D.Find("object", "link", link.ToString(CultureInfo.InvariantCulture));
+            D.Object = ObjectOn(D.Layer, link);
             return D.Object != null;
         }
 
@@ -262,8 +270,7 @@ namespace Informatix.MGDS
 
         public static int GetLayerOfChild(int layerLink, int objectLink)
         {
-            CurObjLink(objectLink);
-            return Int(D.Object, "child");
+            return Int(ObjectOn(D.Find("layer", "link", layerLink.ToString(CultureInfo.InvariantCulture)), objectLink), "child");
         }
     }
 }

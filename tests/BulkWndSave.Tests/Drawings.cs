@@ -26,7 +26,7 @@ namespace BulkWndSave.Tests
         public static string Plain(string folder)
         {
             return App.Write(folder, "plain.xml", "<drawing system=\"CAD\">"
-                + "<layer link=\"1\" name=\"E\">" + Objects(11, 3, 100) + "<object link=\"14\" type=\"Assembly\" scale=\"50\" child=\"5\"/></layer>"
+                + "<layer link=\"1\" name=\"E\"><object link=\"14\" type=\"Assembly\" scale=\"50\" child=\"5\"/>" + Objects(11, 3, 100) + "</layer>"
                 + "<layer link=\"2\" name=\"H\">" + Objects(200, 10, 20) + "</layer>"
                 + "<layer link=\"3\" name=\"V\">" + Objects(300, 20, 20) + "</layer>"
                 + "<layer link=\"4\" name=\"I\">" + Objects(400, 40, 20) + "</layer>"

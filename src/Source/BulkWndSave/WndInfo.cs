@@ -120,6 +120,8 @@ namespace BulkWndSave
                         {
                             novLayLinkNo = Cad.GetLayerOfChild(tarLayerNo, curObjLinkNo);
                             RecursiveScan(novLayLinkNo);
+                            //子レイヤーから対象レイヤーに戻す
+                            Cad.CurLayLink(tarLayerNo);
                         }
                     }
                 }
@@ -473,66 +475,71 @@ namespace BulkWndSave
             }
 
             //WND対象ループ
-            for (int i = 0; i < fullWndNameList.Count; i++)
+            try
             {
-                string curWndLdName = fullWndNameList[i];
-                string curWndDispName = dispNameList[i];
-
-                try
+                for (int i = 0; i < fullWndNameList.Count; i++)
                 {
-                    Cad.SetWndName(curWndLdName);
-                }
-                catch (System.Exception)
-                {
-                    Cad.OpenWnd(curWndLdName, false);
+                    string curWndLdName = fullWndNameList[i];
+                    string curWndDispName = dispNameList[i];
 
-                    int openedWnd = Cad.GetSetWndHandle();
-                    openedWnds.Add(openedWnd);
-                }
-                finally
-                {
-                    MgSession.LockWindowUpdate();
-                }
-
-                cWndPack curWndPack = new cWndPack(curWndLdName, curWndDispName, layerInfo, bIsIncludeAssembly);
-
-                curWndPack.GetScaleAndUnit();
-                curWndPack.ScanPhase(this.bIncludeHittable, this.bIncludeVisible, this.bIncludeInvisible);
-                curWndPack.ScanObject();
-
-                this.WndList.Add(curWndPack);
-            }
-
-            if (openedWnds.Count > 0)
-            {
-                //処理を終了する前に要らん子を閉める
-                try
-                {
-                    MgSession.Detach();
-                    foreach (int curWndHdl in openedWnds)
+                    try
                     {
-                        Cad.SetWndHandle(curWndHdl);
-                        Cad.CloseView();
+                        Cad.SetWndName(curWndLdName);
+                    }
+                    catch (System.Exception)
+                    {
+                        Cad.OpenWnd(curWndLdName, false);
+
+                        int openedWnd = Cad.GetSetWndHandle();
+                        openedWnds.Add(openedWnd);
+                    }
+                    finally
+                    {
+                        MgSession.LockWindowUpdate();
+                    }
+
+                    cWndPack curWndPack = new cWndPack(curWndLdName, curWndDispName, layerInfo, bIsIncludeAssembly);
+
+                    curWndPack.GetScaleAndUnit();
+                    curWndPack.ScanPhase(this.bIncludeHittable, this.bIncludeVisible, this.bIncludeInvisible);
+                    curWndPack.ScanObject();
+
+                    this.WndList.Add(curWndPack);
+                }
+            }
+            finally
+            {
+                if (openedWnds.Count > 0)
+                {
+                    //処理を終了する前に要らん子を閉める
+                    try
+                    {
+                        MgSession.Detach();
+                        foreach (int curWndHdl in openedWnds)
+                        {
+                            Cad.SetWndHandle(curWndHdl);
+                            Cad.CloseView();
+                        }
+                    }
+                    catch (System.Exception ex)
+                    {
+                        throw ex;
+                    }
+                    finally
+                    {
+                        MgSession.Attach();
+                        openedWnds.Clear();
                     }
                 }
-                catch (System.Exception ex)
-                {
-                    throw ex;
-                }
-                finally
-                {
-                    MgSession.Attach();
-                    openedWnds.Clear();
-                }
-            }
 
-            //カレントウィンドウ名の改意
-            if (!curWndName.Equals(string.Empty))
-            {
-                Cad.SetWndName(curWndName);
+                //カレントウィンドウ名の改意
+                if (!curWndName.Equals(string.Empty))
+                {
+                    Cad.SetWndName(curWndName);
+                }
+                //共通スケールの改意
+                Cad.SetAxesScale(this.curAxesScale);
             }
-            //共通スケールの改意
-            Cad.SetAxesScale(this.curAxesScale);
         }
 
 
