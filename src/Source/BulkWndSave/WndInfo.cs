@@ -96,7 +96,7 @@ namespace BulkWndSave
 
                 double curScale = default;
                 string objTypeName;
-                int novLayLinkNo;
+                int childLayLinkNo;
                 foreach (int curObjLinkNo in aObjNos)
                 {
                     Cad.CurObjLink(curObjLinkNo);
@@ -118,8 +118,8 @@ namespace BulkWndSave
                         Cad.GetCurObjType(out objTypeName);
                         if (objTypeName.Equals("Assembly"))
                         {
-                            novLayLinkNo = Cad.GetLayerOfChild(tarLayerNo, curObjLinkNo);
-                            RecursiveScan(novLayLinkNo);
+                            childLayLinkNo = Cad.GetLayerOfChild(tarLayerNo, curObjLinkNo);
+                            RecursiveScan(childLayLinkNo);
                             //子レイヤーから対象レイヤーに戻す
                             Cad.CurLayLink(tarLayerNo);
                         }
@@ -134,10 +134,8 @@ namespace BulkWndSave
             /// <param name="tarDict"></param>
             public void GetScale(List<double> tarList, Dictionary<double, int> tarDict)
             {
-                double curScale;
-                foreach (double myDouble in this.scaleList)
+                foreach (double curScale in this.scaleList)
                 {
-                    curScale = (double)myDouble;
                     if (!tarList.Contains(curScale))
                     {
                         tarList.Add(curScale);
@@ -436,17 +434,17 @@ namespace BulkWndSave
                         CF.DBMakeAbsolute(cfDbid, curAliasPath, out absAliasPath);
 
                         //サブフォルダまで走査するか判定
-                        System.IO.SearchOption aV_optSearch = SearchOption.TopDirectoryOnly;
-                        bool E_IsExpandable = false;
-                        CF.QAliasGetExpandable(aliasEntry, ref E_IsExpandable);
-                        if (E_IsExpandable)
+                        System.IO.SearchOption searchOption = SearchOption.TopDirectoryOnly;
+                        bool isExpandable = false;
+                        CF.QAliasGetExpandable(aliasEntry, ref isExpandable);
+                        if (isExpandable)
                         {
-                            aV_optSearch = SearchOption.AllDirectories;
+                            searchOption = SearchOption.AllDirectories;
                         }
 
                         //エイリアスパスの下の全てのwndファイル名を取得
                         string[] wndFullPaths;
-                        wndFullPaths = Directory.GetFiles(absAliasPath, "*.wnd", aV_optSearch);
+                        wndFullPaths = Directory.GetFiles(absAliasPath, "*.wnd", searchOption);
                         foreach (string wndFullPath in wndFullPaths)
                         {
                             //絶対パスのフルパス名の格納
@@ -638,9 +636,9 @@ namespace BulkWndSave
                     Cad.SetWndSaveAxes();
                 }
             }
-            catch (System.Exception aE)
+            catch (System.Exception ex)
             {
-                throw aE;
+                throw ex;
             }
             finally
             {
@@ -850,58 +848,56 @@ namespace BulkWndSave
             public void AddGrid(DataGridViewRowCollection TarRows, LayerInfo tarLayerInfo)
             {
                 //倍率の保険列の表記
-                string E_AxesScaleBackup = string.Empty;
+                string axesScaleBackup = string.Empty;
                 if (this.setAxesScale != this.saveAxesScale)
                 {
-                    E_AxesScaleBackup = this.setAxesScale.ToString();
+                    axesScaleBackup = this.setAxesScale.ToString();
                 }
                 int HitCount = 0; //対象フェーズの件数
-                List<double> E_ScaleList = new List<double>(); //スケールに限らずdoubleの値は64ビット浮動小数点数で来る
-                Dictionary<double, int> E_Dict = new Dictionary<double, int>(); //スケールに限らずdoubleの値は64ビット浮動小数点数で来る
+                List<double> targetScaleList = new List<double>(); //スケールに限らずdoubleの値は64ビット浮動小数点数で来る
+                Dictionary<double, int> targetScaleDict = new Dictionary<double, int>(); //スケールに限らずdoubleの値は64ビット浮動小数点数で来る
                 foreach (cPhasePack curPhasePack in this.phaseList)
                 {
                     if (curPhasePack.isTarget)
                     {
-                        tarLayerInfo.GetScale(curPhasePack.layerNo, E_ScaleList, E_Dict);
+                        tarLayerInfo.GetScale(curPhasePack.layerNo, targetScaleList, targetScaleDict);
                         HitCount++;
                     }
                 }
-                DataGridViewRowCollection myRows = TarRows;
 
                 int totalNumber = 0;
-                foreach (int eachNumber in E_Dict.Values)
+                foreach (int eachNumber in targetScaleDict.Values)
                 {
                     totalNumber += eachNumber;
                 }
 
-                double maxScale = 0;    //該当スケール全体の中で最も大きい割合を格納する
+                double maxPercentage = 0;    //該当スケール全体の中で最も大きい割合を格納する
                 double typeScale = 0;   //該当スケール全体の中で最も件数多いやつのスケールを格納する
-                E_ScaleList.Sort();   //昇順に並べる
+                targetScaleList.Sort();   //昇順に並べる
                 MultiComboBoxCell aRatioList = new MultiComboBoxCell();
 
-                foreach (double myDouble in E_ScaleList)
+                foreach (double myScale in targetScaleList)
                 {
-                    double myScale = (double)myDouble;
-                    double myPercentage = (double)E_Dict[myScale] / (double)totalNumber;
+                    double myPercentage = (double)targetScaleDict[myScale] / totalNumber;
                     ScalePack myPack = new ScalePack(myScale, myPercentage);
                     aRatioList.Items.Add(myPack);
                     
-                    if (myPercentage > maxScale)
+                    if (myPercentage > maxPercentage)
                     {
-                        maxScale = myPercentage;
+                        maxPercentage = myPercentage;
                         typeScale = myScale;
                     }
                 }
                 aRatioList.DisplayMember = "displayScale";
-                if (E_ScaleList.Count > 0)
+                if (targetScaleList.Count > 0)
                 {
                     aRatioList.Value = typeScale.ToString();
                 }
 
                 string saveScaleBackup = this.saveAxesScale.ToString();
-                if (E_AxesScaleBackup != string.Empty)
+                if (axesScaleBackup != string.Empty)
                 {
-                    saveScaleBackup += " (" + E_AxesScaleBackup + ")";
+                    saveScaleBackup += " (" + axesScaleBackup + ")";
                 }
 
                 string saveUnitBackup = this.saveUnit;
@@ -916,7 +912,7 @@ namespace BulkWndSave
                     saveDecBackup += " (" + this.setDec.ToString() + ")";
                 }
 
-                int RowIdx = myRows.Add(
+                int RowIdx = TarRows.Add(
                     //カレントファイルのフルパス
                     this.FullWndName
                 //カレントファイルの表示名
