@@ -15,7 +15,7 @@ namespace BulkWndSave
     public class LayerInfo
     {
         /// <summary>
-        /// @CAD/@MultiのフラグOBJECT
+        /// @CAD/@Multiのフラグ
         /// </summary>
         private bool bIsCadMulti;
 
@@ -263,7 +263,7 @@ namespace BulkWndSave
         private List<cWndPack> WndList = new List<cWndPack>();
 
         /// <summary>
-        /// @CAD/@MultiのフラグOBJECT
+        /// @CAD/@Multiのフラグ
         /// </summary>
         private bool bIsCadMulti;
 
@@ -530,12 +530,12 @@ namespace BulkWndSave
                     }
                 }
 
-                //カレントウィンドウ名の改意
+                //カレントウィンドウ名の復元
                 if (!curWndName.Equals(string.Empty))
                 {
                     Cad.SetWndName(curWndName);
                 }
-                //共通スケールの改意
+                //共通スケールの復元
                 Cad.SetAxesScale(this.curAxesScale);
             }
         }
@@ -672,12 +672,12 @@ namespace BulkWndSave
                     }
                 }
 
-                //カレントウィンドウ名の改意
+                //カレントウィンドウ名の復元
                 if (!curWndName.Equals(string.Empty))
                 {
                     Cad.SetWndName(curWndName);
                 }
-                //共通スケールの改意
+                //共通スケールの復元
                 Cad.SetAxesScale(this.curAxesScale);
             }
         }
