@@ -93,10 +93,7 @@ namespace Informatix.MgFuncs
         /// <returns>0以上数値：セッション数, -1:異常</returns>
         public static int GetSessionCount()
         {
-            int ret_cnt = -1;
-
-            ret_cnt = Informatix.MGDS.Cad.GetSessionCount();
-            return ret_cnt;
+            return Informatix.MGDS.Cad.GetSessionCount();
         }
 
         /// <summary>
@@ -385,8 +382,8 @@ namespace Informatix.MgFuncs
         #region - AttachMgProcess
         public static bool AttachMgProcess(int mgTId)
         {
-            int GDSThreadId = GetCurrentThreadId();
-            int ret = AttachThreadInput(GDSThreadId, mgTId, true);
+            int curThreadId = GetCurrentThreadId();
+            int ret = AttachThreadInput(curThreadId, mgTId, true);
             if (ret == 0)
             {
                 return false;
@@ -410,8 +407,8 @@ namespace Informatix.MgFuncs
         #region - DetachMgProcess
         public static bool DetachMgProcess(int mgTId)
         {
-            int GDSThreadId = GetCurrentThreadId();
-            int ret = AttachThreadInput(GDSThreadId, mgTId, false);
+            int curThreadId = GetCurrentThreadId();
+            int ret = AttachThreadInput(curThreadId, mgTId, false);
             if (ret == 0)
             {
                 return false;
