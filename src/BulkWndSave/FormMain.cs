@@ -256,8 +256,7 @@ namespace BulkWndSave {
 			MultiComboBoxEditingControl multiComboBox = (MultiComboBoxEditingControl) sender;
 			ScalePack sp = (ScalePack) multiComboBox.SelectedItem;
 
-			DataGridView dataGridView = dataGridView_Scale;
-			dataGridView.Rows[this.multiComboRowIndex].Cells[Funcs.t_NewScale_Column_Index].Value = sp.dScale.ToString();
+			dataGridView_Scale.Rows[this.multiComboRowIndex].Cells[Funcs.t_NewScale_Column_Index].Value = sp.dScale.ToString();
 		}
 
 		//単位選択時の処理
@@ -277,7 +276,7 @@ namespace BulkWndSave {
 
 		//情報取得イベント処理
 		private void button_GetInfo_Click(object sender, EventArgs e) {
-			bool bSys = false;
+			bool bIsCadMulti = false;
 			bool bOpened = false;
 			int db_num = 0;
 			try {
@@ -291,13 +290,13 @@ namespace BulkWndSave {
 				}
 
 				if(sys == Sys.MDS) {
-					bSys = true;
+					bIsCadMulti = true;
 				}
 
 				Cad.GetSetData(out scanedFileName);
 
 				//動的DBを開く
-				if(bSys) {
+				if(bIsCadMulti) {
 					CF.Initialise();
 					bOpened = true;
 					db_num = CF.DBOpen(scanedFileName);
@@ -340,7 +339,7 @@ namespace BulkWndSave {
 			} catch(Exception ex) {
 				MessageBox.Show("エラー：" + ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			} finally {
-				if(bSys) {
+				if(bIsCadMulti) {
 					if(bOpened) {
 						CF.DBClose(db_num);
 						CF.Shutdown();
@@ -466,7 +465,7 @@ namespace BulkWndSave {
 			}
 
 			//変更を実行
-			bool bSys = false;
+			bool bIsCadMulti = false;
 			bool bOpened = false;
 			int db_num = 0;
 			try {
@@ -480,7 +479,7 @@ namespace BulkWndSave {
 				}
 
 				if(sys == Sys.MDS) {
-					bSys = true;
+					bIsCadMulti = true;
 				}
 
 				//動的DBを開く
@@ -490,7 +489,7 @@ namespace BulkWndSave {
 					throw new Exception("情報を取得した図面ファイルと異なります。");
 				}
 
-				if(bSys) {
+				if(bIsCadMulti) {
 					CF.Initialise();
 					bOpened = true;
 					db_num = CF.DBOpen(scanedFileName);
@@ -504,7 +503,7 @@ namespace BulkWndSave {
 				MessageBox.Show("エラー：" + ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			} finally {
-				if(bSys) {
+				if(bIsCadMulti) {
 					if(bOpened) {
 						CF.DBClose(db_num);
 						CF.Shutdown();
@@ -520,14 +519,12 @@ namespace BulkWndSave {
 
 		//全て選択イベント処理
 		private void button_SelectAll_Click(object sender, EventArgs e) {
-			DataGridView dgv = dataGridView_Scale;
-			dgv.SelectAll();
+			dataGridView_Scale.SelectAll();
 		}
 
 		//選択解除イベント処理
 		private void button_ClearSelect_Click(object sender, EventArgs e) {
-			DataGridView dgv = dataGridView_Scale;
-			dgv.ClearSelection();
+			dataGridView_Scale.ClearSelection();
 		}
 
 		//縮尺チェック
