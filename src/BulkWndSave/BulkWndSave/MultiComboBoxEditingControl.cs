@@ -32,7 +32,7 @@ namespace BulkWndSave
                 pComboData = value;
             }
         }
-        private SolidBrush CreateForeBlush(DrawItemEventArgs e)
+        private SolidBrush CreateForeBrush(DrawItemEventArgs e)
         {
             SolidBrush foreBr;
             if (this.Enabled)
@@ -74,7 +74,7 @@ namespace BulkWndSave
                 if ((e.State & DrawItemState.ComboBoxEdit) == DrawItemState.ComboBoxEdit)
                 {
                     //編集中、選択行
-                    using (SolidBrush foreBr = CreateForeBlush(e))
+                    using (SolidBrush foreBr = CreateForeBrush(e))
                     {
                         if (ComboData != null)
                         {
@@ -105,7 +105,7 @@ namespace BulkWndSave
                             Rectangle DataBounds = new Rectangle(x, e.Bounds.Y, ComboData.DataWidth[loop], e.Bounds.Height);
                             Padding DataPad = ComboData.DataPad[loop];
                             Rectangle PadBounds = new Rectangle(DataBounds.X + DataPad.Left, DataBounds.Y + DataPad.Top, DataBounds.Width - DataPad.Left - DataPad.Right, DataBounds.Height - DataPad.Top - DataPad.Bottom);
-                            using (SolidBrush foreBr = CreateForeBlush(e))
+                            using (SolidBrush foreBr = CreateForeBrush(e))
                             {
                                 e.Graphics.DrawString(ComboData.GetDataValue(item, loop), e.Font, foreBr, PadBounds, sf);
                             }
@@ -122,7 +122,7 @@ namespace BulkWndSave
                     }
                     else
                     {
-                        using (SolidBrush foreBr = CreateForeBlush(e))
+                        using (SolidBrush foreBr = CreateForeBrush(e))
                         {
                             e.Graphics.DrawString(item.ToString(), e.Font, foreBr, e.Bounds, sf);
                         }

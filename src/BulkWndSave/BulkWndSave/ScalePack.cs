@@ -27,7 +27,7 @@ namespace BulkWndSave
         {
             get 
             {
-                return dRatio.ToString("P1"); ;
+                return dRatio.ToString("P1");
             }
         }
         public string displayScale
