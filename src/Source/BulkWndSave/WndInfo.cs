@@ -795,34 +795,34 @@ namespace BulkWndSave
             public void ScanPhase(bool bHittable, bool bVisible, bool bInvisible)
             {
                 //カレントウィンドウのフェーズとファンクションリスト
-                string cF_Name;
-                int cF_No;
-                string cP_Status = default;
+                string curPhaseName;
+                int curPhaseLink;
+                string curPhaseStatus = default;
                 for (int i = 1; Cad.CurPhaseNum(i); i++)
                 {
-                    Cad.GetCurPhaseName(out cF_Name);
-                    cF_No = Cad.GetCurPhaseLink();
-                    Cad.GetCurPhase("STATE", ref cP_Status);
+                    Cad.GetCurPhaseName(out curPhaseName);
+                    curPhaseLink = Cad.GetCurPhaseLink();
+                    Cad.GetCurPhase("STATE", ref curPhaseStatus);
 
                     bool flag = true;
-                    if (cP_Status.Equals("EDITABLE"))
+                    if (curPhaseStatus.Equals("EDITABLE"))
                     {
                         flag = true;
                     }
-                    else if (cP_Status.Equals("HITTABLE"))
+                    else if (curPhaseStatus.Equals("HITTABLE"))
                     {
                         flag = bHittable;
                     }
-                    else if (cP_Status.Equals("VISIBLE"))
+                    else if (curPhaseStatus.Equals("VISIBLE"))
                     {
                         flag = bVisible;
                     }
-                    else if (cP_Status.Equals("INVISIBLE"))
+                    else if (curPhaseStatus.Equals("INVISIBLE"))
                     {
                         flag = bInvisible;
                     }
 
-                    phaseList.Add(new cPhasePack(cF_Name, cF_No, cP_Status, flag));
+                    phaseList.Add(new cPhasePack(curPhaseName, curPhaseLink, curPhaseStatus, flag));
                 }
             }
 
